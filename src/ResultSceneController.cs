@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections;
 using JsonFx.Json;
 using System.Collections.Generic;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.SceneManagement;

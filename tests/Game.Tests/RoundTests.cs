@@ -1,0 +1,76 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RoundTests : PlayerTest
+{
+    [Fact]
+    public void AHintCostsAHundredCoinsAndWithTooFewTheHintAndCoinContinueAreOff()
+    {
+        PlayerPrefs.SetInt("coinAmount", 150);
+        OpenMainMenu();
+        StartRound();
+        Run("drag D U S T");
+        int revealed = ClosedLetters().Count(l => l.gameObject.activeSelf);
+
+        Run("click HintButton");
+        Assert.Equal(revealed + 1, ClosedLetters().Count(l => l.gameObject.activeSelf));
+        Assert.Equal(50, UtilManager.Instance.CoinAmount);
+        Assert.Equal("50", Game.CoinAmountText.text);
+        Assert.False(Game.HintButton.interactable);
+
+        Run("wait 90");
+        Assert.Contains("[ContinueBackground/ContinueWithCoinButton] (not interactable)", Show());
+    }
+
+    [Fact]
+    public void ContinueWithCoinsCostsFiveHundredAndTheSecondTimeUpEndsTheRoundWithItsXp()
+    {
+        PlayerPrefs.SetInt("xpPoints", 98);
+        OpenMainMenu();
+        StartRound();
+        Run("drag D U S T", "wait 90", "click ContinueWithCoinButton", "wait 1");
+        Assert.Equal(500, UtilManager.Instance.CoinAmount);
+        Assert.Equal("00:29", Game.LeftTimeText.text);
+
+        Run("wait 30");
+        Assert.Equal("ResultScene", PlayerLoop.ActiveScene);
+        Assert.Equal(2, UtilManager.Instance.Level);
+        Assert.Equal(2, UtilManager.Instance.XpPoints);
+    }
+
+    [Fact]
+    public void TheLetterHintOpensEveryPlaceOfOneLetter()
+    {
+        OpenMainMenu();
+        StartRound();
+        Run("click LetterHintButton");
+        var shown = ClosedLetters().Where(l => l.gameObject.activeSelf).ToList();
+        Assert.NotEmpty(shown);
+        Assert.Single(shown.Select(l => l.text).Distinct());
+        Assert.All(ClosedLetters().Where(l => l.text == shown[0].text), l => Assert.True(l.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void ShuffleMovesTheTilesAmongTheirPlaces()
+    {
+        OpenMainMenu();
+        StartRound();
+        Run("drag D U S T");
+        var places = Game.boxArr.Select(b => Place(b)).OrderBy(p => p).ToList();
+        string before = string.Concat(Game.boxArr.Select(b => Place(b)));
+
+        Run("click ShuffleButton");
+        Assert.False(Game.ShuffleButton.enabled);
+        Run("wait 0.6");
+        Assert.True(Game.ShuffleButton.enabled);
+        Assert.Equal(places, Game.boxArr.Select(b => Place(b)).OrderBy(p => p));
+        Assert.NotEqual(before, string.Concat(Game.boxArr.Select(b => Place(b))));
+    }
+
+    private static string Place(GameObject tile) =>
+        (int)System.Math.Round(tile.transform.position.x) + " " + (int)System.Math.Round(tile.transform.position.y);
+
+    private static TextMesh[] ClosedLetters() =>
+        PlayerLoop.LiveObjects().Select(o => o.GetComponent<ClosedWord>()).Where(w => w != null).SelectMany(w => w.Letters).ToArray();
+}
