@@ -1,7 +1,6 @@
 # Makes the puzzle files Resources/ENWords and Resources/TRWords from the wamerican and hunspell-tr word lists.
 import os
 import re
-import time
 from collections import defaultdict
 from itertools import combinations
 
@@ -32,19 +31,11 @@ def make_language(folder, words, count, tutorial_index, tutorial_word):
         return [seed] + sorted(found - {seed}, key=lambda w: (-len(w), w))
 
     puzzles = {w: puzzle(w) for w in sorted(words) if len(w) == 6}
-    low, high = 10, 40
-    cands = [w for w in puzzles if low <= len(puzzles[w]) <= high]
-    while len(cands) < count and (low > 1 or high < 1000):
-        low, high = max(1, low - 2), high + 20
-        print(f'{folder}: too few candidate seeds, widening the range to {low}..{high} words')
-        cands = [w for w in puzzles if low <= len(puzzles[w]) <= high]
-    if len(cands) < count:
-        raise SystemExit(f'{folder}: only {len(cands)} seeds for {count} puzzles')
+    cands = [w for w in puzzles if 10 <= len(puzzles[w]) <= 40]
     picks = [cands[i * len(cands) // count] for i in range(count)]
 
     # The tutorial loads a fixed puzzle, which must contain the tutorial word.
-    tutorial_seed = (next((w for w in cands if tutorial_word in puzzles[w]), None)
-                     or next(w for w in puzzles if tutorial_word in puzzles[w]))
+    tutorial_seed = next(w for w in cands if tutorial_word in puzzles[w])
     if tutorial_seed in picks:
         j = picks.index(tutorial_seed)
         picks[j] = picks[tutorial_index]
@@ -55,14 +46,9 @@ def make_language(folder, words, count, tutorial_index, tutorial_word):
     for i, seed in enumerate(picks):
         with open(os.path.join(out, f'word{i}.txt'), 'w', encoding='utf-8', newline='\n') as f:
             f.write('\n'.join(puzzles[seed]) + '\n')
-    sizes = sorted(len(puzzles[s]) for s in picks)
-    print(f'{folder}: {count} puzzles from {len(cands)} candidate seeds, '
-          f'words per puzzle min {sizes[0]} median {sizes[count // 2]} max {sizes[-1]}, '
-          f'word{tutorial_index} seed {tutorial_seed}')
+    print(f'{folder}: {count} puzzles')
 
 
 if __name__ == '__main__':
-    start = time.time()
     make_language('ENWords', english_words(), 2703, 33, 'DUST')
     make_language('TRWords', turkish_words(), 2202, 1024, 'KALE')
-    print(f'done in {time.time() - start:.1f} s')

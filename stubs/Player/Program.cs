@@ -15,6 +15,8 @@ public static class Program
         Application.quitting += () => quit = true;
         Scenes.Register();
         SceneManager.LoadScene("KochavaScene");
+        // The first frame loads the first scene, the next one starts it.
+        PlayerLoop.RunFrame();
         PlayerLoop.RunFrame();
         string line;
         while (!quit && (line = Console.ReadLine()) != null)

@@ -51,8 +51,6 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type) =>
             PlayerLoop.LiveComponents().FirstOrDefault(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
-
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
     }
 
     public sealed class GameObject : Object
