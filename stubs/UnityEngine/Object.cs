@@ -117,7 +117,7 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) =>
-            PlayerLoop.Objects.FirstOrDefault(o => o.name == name && !o.destroyed && o.activeInHierarchy);
+            PlayerLoop.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
     }
 
     public class Component : Object

@@ -26,7 +26,7 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action builder) => Scenes[name] = builder;
 
         /// <summary>Objects alive now, in creation order.</summary>
-        public static IEnumerable<GameObject> LiveObjects() => Objects.Where(o => !o.destroyed).ToList();
+        public static IEnumerable<GameObject> LiveObjects() => Objects.ToList();
 
         internal static IEnumerable<Component> LiveComponents() =>
             LiveObjects().SelectMany(o => o.components.ToList()).Where(c => !c.destroyed);
