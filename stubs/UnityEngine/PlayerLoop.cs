@@ -209,11 +209,13 @@ namespace UnityEngine
             copy.transform.position = source.transform.position;
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
             {
+                // MonoBehaviour's own fields are the engine's bookkeeping: a clone is awoken and started afresh.
                 for (Type type = pair.Key.GetType(); type != typeof(Component); type = type.BaseType)
                 {
+                    if (type == typeof(MonoBehaviour)) continue;
                     foreach (var field in type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     {
-                        if (type != typeof(MonoBehaviour)) field.SetValue(pair.Value, Map(field.GetValue(pair.Key), map));
+                        field.SetValue(pair.Value, Map(field.GetValue(pair.Key), map));
                     }
                 }
             }
