@@ -1354,9 +1354,26 @@ public class GameController : Singleton<GameController>
     {
         HintButton.interactable = false;
         // The animation counts from the old score, and the bonus is then added directly to
-        // currentScore.
+        // currentScore. The clock, the bots and the input stop at once, with no offer to continue.
         AnimateScoreIncrease(currentScore, (int)remainingTime);
         currentScore += (int)remainingTime;
+        gameOver = true;
+        GameStarted = false;
+        StartCoroutine(GameOverAfterScoreIncrease());
+    }
+
+    /// <summary>
+    /// Ends the round once the count-up shows the bonus, so the ranking and the reward include it.
+    /// </summary>
+    IEnumerator GameOverAfterScoreIncrease()
+    {
+        do
+        {
+            yield return null;
+        } while (ScoreTags[4].Score != currentScore);
+
+        SetScoreTagsOrder();
+        GameOver();
     }
 
     void SetLast30WordsString(string textToAdd)

@@ -34,6 +34,23 @@ public abstract class PlayerTest : IDisposable
         foreach (string command in commands) Program.Run(command, Output);
     }
 
+    /// <summary>What the analytics stand-ins print while the commands run.</summary>
+    protected string Printed(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        var printed = new StringWriter();
+        Console.SetOut(printed);
+        try
+        {
+            Run(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return printed.ToString();
+    }
+
     protected static string Show()
     {
         var screen = new StringWriter();

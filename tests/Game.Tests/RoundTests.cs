@@ -68,6 +68,28 @@ public class RoundTests : PlayerTest
         Assert.NotEqual(before, string.Concat(Game.boxArr.Select(b => Place(b))));
     }
 
+    [Fact]
+    public void FindingEveryWordEndsTheRoundWithTheSecondsLeftAsABonusCountedInTheRankingAndReward()
+    {
+        OpenMainMenu();
+        StartRound();
+        Game.ScoreTags[0].Score = Game.PlayersScore[0] = 60;
+        string[] words = Game.AllWords.Values.SelectMany(w => w).ToArray();
+        string printed = Printed(words.Select(w => "drag " + string.Join(" ", w.ToCharArray())).ToArray());
+        Assert.False(Game.ContinueBackground.gameObject.activeSelf);
+        printed += Printed("wait 1");
+        Assert.Equal("ResultScene", PlayerLoop.ActiveScene);
+        Run("wait 5");
+
+        int found = words.Sum(w => w.Length);
+        Assert.InRange(Game.currentScore - found, 75, 85);
+        Assert.Single(printed.Split('\n'), line => line.StartsWith("[kochava] Game Over"));
+        ScoreTag first = ResultSceneController.Instance.ScoreTags[0];
+        Assert.Equal(UtilManager.Instance.PlayerName + " " + Game.currentScore, first.NameText.text + " " + first.ScoreText.text);
+        Assert.Equal(1000 + Game.currentScore, UtilManager.Instance.CoinAmount);
+        Assert.Equal(Game.currentScore - 100, UtilManager.Instance.XpPoints);
+    }
+
     private static string Place(GameObject tile) =>
         (int)System.Math.Round(tile.transform.position.x) + " " + (int)System.Math.Round(tile.transform.position.y);
 
