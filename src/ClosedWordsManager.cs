@@ -56,6 +56,12 @@ public class ClosedWordsManager : Singleton<ClosedWordsManager>
     }
     public void CreateClosedWords()
     {
+        // New letters lay out a new puzzle on an empty board, with the strip back at x = 0, where
+        // MoveRight and MoveLeft expect the layout to start.
+        foreach (ClosedWord cw in ClosedWords)
+            Destroy(cw.gameObject);
+        ClosedWords.Clear();
+        transform.position = new Vector3(0, transform.position.y, 0);
         WordCountRowCountMapping();
         // Y of the top row in world units; each further row sits one StepSize lower.
         float min = 55;

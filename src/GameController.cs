@@ -621,8 +621,23 @@ public class GameController : Singleton<GameController>
     public void newLetters()
     {
         HarfleriTopla();
+        // The new puzzle replaces the old one's tiles, words and count; the score, the clock and
+        // the bots go on.
+        foreach (GameObject box in boxArr)
+            Destroy(box);
+        foreach (List<string> words in AllWords.Values)
+            words.Clear();
+        FoundWords.Clear();
+        TotalWordCount = 0;
         RandomWord = ChooseWordtoAsk();
         SetLetters(RandomWord);
+        // As at the round's start, the tutorial keeps its letters unshuffled.
+        if (!IsTutorial)
+        {
+            HarfleriKaristir();
+        }
+        StartCoroutine(StartWithAnimation());
+        Singleton<ClosedWordsManager>.Instance.CreateClosedWords();
     }
 
     public IEnumerator StartWithAnimation()
@@ -1026,7 +1041,8 @@ public class GameController : Singleton<GameController>
 
     public void GetTotalCountOfAllWords()
     {
-        // Adds to the running total without resetting it first; it starts at zero only in Start.
+        // Adds to the running total without resetting it first; it starts at zero in Start and
+        // again in newLetters.
         foreach(KeyValuePair<string, List<string>> keyVal in AllWords)
         {
             TotalWordCount += keyVal.Value.Count;

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class RoundTests : PlayerTest
@@ -90,9 +91,37 @@ public class RoundTests : PlayerTest
         Assert.Equal(Game.currentScore - 100, UtilManager.Instance.XpPoints);
     }
 
+    [Fact]
+    public void NewLettersReplaceThePuzzleWithTheNextOneOnSixTilesAndItsOwnHiddenWords()
+    {
+        OpenMainMenu();
+        StartRound();
+        Run("drag D U S T", "click NewLettersButton", "wait 2");
+        string seed = Game.AllWords["6"][0];
+        var words = Game.AllWords.Values.SelectMany(w => w).ToList();
+        var tiles = PlayerLoop.LiveObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<LetterBox>()).Where(t => t != null).ToList();
+        Assert.NotEqual("ADJUST", seed);
+        Assert.Equal(seed.OrderBy(c => c), tiles.SelectMany(t => t.Letter).OrderBy(c => c));
+        Assert.All(tiles, t => Assert.True(t.GetComponent<MeshRenderer>().enabled));
+        Assert.Equal(words.OrderBy(w => w), LiveClosedWords().Select(w => w.Word).OrderBy(w => w));
+        Assert.Equal("0 / " + words.Count, Game.FoundWordsText.text);
+
+        string word = Game.AllWords["4"][0];
+        Run("drag " + string.Join(" ", word.ToCharArray()));
+        Assert.Equal(8, Game.ScoreTags[4].Score);
+        Assert.All(ClosedWordsManager.Instance.FindClosedWord(word).Letters, l => Assert.True(l.gameObject.activeSelf));
+        Assert.Equal("1 / " + words.Count, Game.FoundWordsText.text);
+
+        Run("wait 90", "click DontContinueButton", "wait 1");
+        Transform list = ResultSceneController.Instance.ScrollViewContent.transform;
+        Assert.Equal(words, PlayerLoop.LiveObjects().Where(o => o.transform.parent == list).Select(o => o.GetComponent<Text>().text));
+    }
+
     private static string Place(GameObject tile) =>
         (int)System.Math.Round(tile.transform.position.x) + " " + (int)System.Math.Round(tile.transform.position.y);
 
-    private static TextMesh[] ClosedLetters() =>
-        PlayerLoop.LiveObjects().Select(o => o.GetComponent<ClosedWord>()).Where(w => w != null).SelectMany(w => w.Letters).ToArray();
+    private static ClosedWord[] LiveClosedWords() =>
+        PlayerLoop.LiveObjects().Select(o => o.GetComponent<ClosedWord>()).Where(w => w != null && w.Word != null).ToArray();
+
+    private static TextMesh[] ClosedLetters() => LiveClosedWords().SelectMany(w => w.Letters).ToArray();
 }
