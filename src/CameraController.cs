@@ -123,6 +123,7 @@ public class CameraController : MonoBehaviour
                             Singleton<GameController>.Instance.DeleteLine(arr[arr.Count - 1]);
                             arr.RemoveAt(arr.Count - 1);
                             Singleton<GameController>.Instance.DeleteLastChar();
+                            Singleton<GameController>.Instance.howManyCollected -= 1;
                             Singleton<GameController>.Instance.startLine(hit.transform.gameObject.GetComponent<LetterBox>().index);
                             // Removes the tile being left behind; the hit tile stays used as the
                             // current end.

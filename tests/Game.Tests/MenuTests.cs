@@ -53,6 +53,14 @@ public class MenuTests : PlayerTest
     }
 
     [Fact]
+    public void LosingFocusReportsTheWholeSecondsSinceFocusWasLastGained()
+    {
+        OpenMainMenu();
+        Assert.Contains("[analytics] sessionEnded {\"sessionLength\":2}", Printed("wait 2.5", "focus off"));
+        Assert.Contains("[analytics] sessionEnded {\"sessionLength\":1}", Printed("wait 3", "focus on", "wait 1.2", "focus off"));
+    }
+
+    [Fact]
     public void BackQuits()
     {
         bool quit = false;

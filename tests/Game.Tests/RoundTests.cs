@@ -117,6 +117,50 @@ public class RoundTests : PlayerTest
         Assert.Equal(words, PlayerLoop.LiveObjects().Where(o => o.transform.parent == list).Select(o => o.GetComponent<Text>().text));
     }
 
+    [Fact]
+    public void DraggingBackOntoThePreviousTileUndoesTheLastLetter()
+    {
+        OpenMainMenu();
+        StartRound();
+        Run("drag J U S U T");
+        Assert.Equal(3, Game.ScoreTags[4].Score);
+        Assert.Equal(new[] { "JUT" }, Game.FoundWords);
+        Assert.All(ClosedWordsManager.Instance.FindClosedWord("JUT").Letters, l => Assert.True(l.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void ClearEmptiesTheWordBeingFormedAndGivesTheTilesTheirIdleColour()
+    {
+        OpenMainMenu();
+        StartRound();
+        Press("D", "U", "S");
+        Run("click ClearButton");
+        Assert.Equal("_", Game.WordText.text);
+        Assert.Empty(Game.usedLetters);
+        Assert.All(Game.boxArr, b => Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 0.8666667f), b.GetComponent<TextMesh>().color));
+    }
+
+    [Fact]
+    public void TenSecondsWithoutAWordShakeTheShuffleButtonAndTheHintButtonWhileThereAreCoins()
+    {
+        OpenMainMenu();
+        StartRound();
+        Run("drag D U S T");
+        Vector3 shuffle = Game.ShuffleButton.transform.position;
+        Vector3 hint = Game.HintButton.transform.position;
+        Run("wait 8", "drag J U S T", "wait 3");
+        Assert.Equal(shuffle, Game.ShuffleButton.transform.position);
+
+        Run("wait 7");
+        Assert.NotEqual(shuffle, Game.ShuffleButton.transform.position);
+        Assert.NotEqual(hint, Game.HintButton.transform.position);
+
+        UtilManager.Instance.CoinAmount = 0;
+        Run("wait 13");
+        Assert.NotEqual(shuffle, Game.ShuffleButton.transform.position);
+        Assert.Equal(hint, Game.HintButton.transform.position);
+    }
+
     private static string Place(GameObject tile) =>
         (int)System.Math.Round(tile.transform.position.x) + " " + (int)System.Math.Round(tile.transform.position.y);
 
