@@ -210,7 +210,10 @@ public class ClosedWordsManager : Singleton<ClosedWordsManager>
     public void MoveCopyWord()
     {
         // CurrectCW is set only in FindAndShowClosedWord, so hint scrolls, which also end here,
-        // use the last found word.
+        // use the last found word; before any is found, or once new letters destroyed it, there
+        // is none to fly to.
+        if (CurrectCW == null)
+            return;
         iTween.MoveTo(Singleton<GameController>.Instance.CopyWordText.gameObject, new Vector3(CurrectCW.transform.position.x, CurrectCW.transform.position.y, -2), 0.5f);
         iTween.ScaleTo(Singleton<GameController>.Instance.CopyWordText.gameObject, iTween.Hash("scale", new Vector3(0.5f, 0.5f, 1), "time", 0.5f, "oncompletetarget", gameObject, "oncomplete", "CopyWordMoveComplete", "easetype", iTween.EaseType.easeInCubic));
         iTween.FadeTo(Singleton<GameController>.Instance.CopyWordText.gameObject, 0, 0.5f);

@@ -715,7 +715,7 @@ public class GameController : Singleton<GameController>
         do
         {
             rand = UnityEngine.Random.Range(0, numOfMaxFiles);
-        } while (Last30WordsString.Contains(rand.ToString()));
+        } while (("*" + Last30WordsString).Contains("*" + rand + "*"));
 
         SetLast30WordsString(rand.ToString());
 
@@ -794,7 +794,7 @@ public class GameController : Singleton<GameController>
         for (int i = 0; i < ScoreTags.Length - 1; i++)
         {
 
-            string FullName = Singleton<UtilManager>.Instance.FakeNamesList[UnityEngine.Random.Range(0, Singleton<UtilManager>.Instance.FakeNamesList.Count - 1)];
+            string FullName = Singleton<UtilManager>.Instance.FakeNamesList[UnityEngine.Random.Range(0, Singleton<UtilManager>.Instance.FakeNamesList.Count)];
             // Each entry is "name power"; it is split at the last space, so names may contain
             // spaces.
             int indexM = FullName.LastIndexOf(" ");
@@ -1165,13 +1165,13 @@ public class GameController : Singleton<GameController>
 	public float maxTime(float left, int power){
 		if (power > 80) {
 			return (120 / left) * 1.3f;
-		} else if (power < 80 && power > 70) {
+		} else if (power > 70) {
 			return (120 / left) * 1.4f;
-		} else if (power < 70 && power > 60) {
+		} else if (power > 60) {
 			return (120 / left) * 1.5f;
-		} else if (power < 60 && power > 40) {
+		} else if (power > 40) {
 			return (120 / left) * 1.5f;
-		} else if (power < 40 && power > 30) {
+		} else if (power > 30) {
 			return (120 / left) * 1.7f;
 		} else 
 			return (120 / left) * 1.8f;
@@ -1397,12 +1397,11 @@ public class GameController : Singleton<GameController>
         // Entries are stored as "number*", e.g. "17*2045*".
         Last30WordsString = Last30WordsString + textToAdd + "*";
 
-        // Past 200 characters, everything before the first '*' is cut off, so the string then
-        // begins with that '*' separator.
+        // Past 200 characters, the oldest entry and its '*' separator are cut off.
         if(Last30WordsString.Length > 200)
         {
             int firstHyphenIndex = Last30WordsString.IndexOf("*");
-            Last30WordsString = Last30WordsString.Substring(firstHyphenIndex);
+            Last30WordsString = Last30WordsString.Substring(firstHyphenIndex + 1);
         }
 
         PlayerPrefs.SetString("last30Words", Last30WordsString);
@@ -1417,8 +1416,8 @@ public class GameController : Singleton<GameController>
                                                                    "onupdate", "ChangeCoinAmountText", "easetype", iTween.EaseType.easeInOutQuad));
     }
 
-    void ChangeCoinAmountText(int newAmount)
+    void ChangeCoinAmountText(float newAmount)
     {
-        ScoreTags[4].Score = newAmount;
+        ScoreTags[4].Score = (int)newAmount;
     }
 }

@@ -276,7 +276,7 @@ public class MainMenuManager : Singleton<MainMenuManager>
     public void StartButtonAnimation()
     {
         iTween.ScaleBy(this.StartButton.gameObject,
-            iTween.Hash("scale", 2,
+            iTween.Hash("amount", new Vector3(2F, 2F, 2F),
                         "time", 1,
                         "looptype", iTween.LoopType.pingPong
             )
@@ -310,9 +310,9 @@ public class MainMenuManager : Singleton<MainMenuManager>
     /// <summary>
     /// Called by iTween by name through onupdate, so the name must stay as is.
     /// </summary>
-    private void ChangeCoinAmountText(int newAmount)
+    private void ChangeCoinAmountText(float newAmount)
     {
-        this.CoinAmountText.text = newAmount.ToString();
+        this.CoinAmountText.text = ((int)newAmount).ToString();
     }
 
     private IEnumerator PlayAudioCoroutine()

@@ -294,7 +294,7 @@ public class ResultSceneController : Singleton<ResultSceneController>
 
     /// <summary>
     /// At 160 the bar is full, so the width wraps back by 124 to show the overflow into the next
-    /// level. The level text updates only when the wrapped width lands below 37.
+    /// level, and the level text shows the new level.
     /// </summary>
     private void ChangeLevelBarFillWidth(float width){
         RectTransform rt = LevelBarFill.GetComponent<RectTransform>();
@@ -302,10 +302,7 @@ public class ResultSceneController : Singleton<ResultSceneController>
 
         if(rt.sizeDelta.x >= 160){
             rt.sizeDelta = new Vector2(width - 124, rt.sizeDelta.y);
-
-            if(rt.sizeDelta.x < 37){
-                LevelText.text = UtilManager.Instance.Level.ToString();
-            }
+            LevelText.text = UtilManager.Instance.Level.ToString();
         }
 
     }
@@ -327,8 +324,8 @@ public class ResultSceneController : Singleton<ResultSceneController>
             "onupdatetarget", this.gameObject, "onupdate", "ChangeCoinAmountText", "easetype", iTween.EaseType.easeInOutQuad));
     }
 
-    private void ChangeCoinAmountText(int newAmount){
-        CoinAmountText.text = newAmount.ToString();
+    private void ChangeCoinAmountText(float newAmount){
+        CoinAmountText.text = ((int)newAmount).ToString();
     }
 
     private void GiveLevelUpReward(){

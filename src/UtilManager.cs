@@ -44,6 +44,7 @@ public class UtilManager : Singleton<UtilManager>
         BestScore = PlayerPrefs.GetInt("bestScore", 0);
         XpPoints = PlayerPrefs.GetInt("xpPoints", 0);
         Level = PlayerPrefs.GetInt("level", 1);
+        HintCount = PlayerPrefs.GetInt("hintCount", 0);
 
         // Depends on Level, so it must come after the load above.
         FindRequiredXp();
@@ -199,9 +200,11 @@ public class UtilManager : Singleton<UtilManager>
 
     /// <summary>
     /// Levels up only when XP strictly exceeds RequiredXp, at most once per call, and carries the
-    /// excess. For example, 90+40 with 100 required gives level+1 and 30 XP.
+    /// excess. For example, 90+40 with 100 required gives level+1 and 30 XP. RequiredXp is found
+    /// first for the current level, which may have risen since Start.
     /// </summary>
     public void AddXpPoints(int amount){
+        FindRequiredXp();
         XpPoints += amount;
 
         if(XpPoints > RequiredXp){

@@ -40,7 +40,7 @@ public class iTween : MonoBehaviour
 
     public static void ShakePosition(GameObject target, Vector3 amount, float time) => Launch(target, "shake", Hash("amount", amount, "time", time));
 
-    /// <summary>Runs "from" to "to" (float, int or Vector2) and calls "onupdate" with each value.</summary>
+    /// <summary>Runs "from" to "to" (float or Vector2; an int runs as a float) and calls "onupdate" with each value.</summary>
     public static void ValueTo(GameObject target, Hashtable args) => Launch(target, "value", args);
 
     public static void Stop(GameObject target)
@@ -101,7 +101,6 @@ public class iTween : MonoBehaviour
     {
         switch (from)
         {
-            case int i: return (int)Math.Round(i + ((int)to - i) * t);
             case Vector2 v: return (Vector2)Lerp(v, (Vector2)to, t);
             default: return Convert.ToSingle(from) + (Convert.ToSingle(to) - Convert.ToSingle(from)) * t;
         }

@@ -70,8 +70,9 @@ public class RoundTests : PlayerTest
     }
 
     [Fact]
-    public void FindingEveryWordEndsTheRoundWithTheSecondsLeftAsABonusCountedInTheRankingAndReward()
+    public void FindingEveryWordEndsTheRoundWithTheSecondsLeftAsABonusCountedInTheRankingRewardAndLevel()
     {
+        PlayerPrefs.SetInt("xpPoints", 98);
         OpenMainMenu();
         StartRound();
         Game.ScoreTags[0].Score = Game.PlayersScore[0] = 60;
@@ -88,7 +89,57 @@ public class RoundTests : PlayerTest
         ScoreTag first = ResultSceneController.Instance.ScoreTags[0];
         Assert.Equal(UtilManager.Instance.PlayerName + " " + Game.currentScore, first.NameText.text + " " + first.ScoreText.text);
         Assert.Equal(1000 + Game.currentScore, UtilManager.Instance.CoinAmount);
-        Assert.Equal(Game.currentScore - 100, UtilManager.Instance.XpPoints);
+        int xp = UtilManager.Instance.XpPoints;
+        Assert.Equal(Game.currentScore - 2, xp);
+        Assert.Equal("2", ResultSceneController.Instance.LevelText.text);
+
+        // Level 2 asks for 130 XP, even in the same session.
+        Run("click ContinueButton", "wait 0.1");
+        StartRound();
+        Run("wait 90", "click DontContinueButton", "wait 1");
+        Assert.Equal(3, UtilManager.Instance.Level);
+        Assert.Equal(xp - 130, UtilManager.Instance.XpPoints);
+    }
+
+    [Fact]
+    public void TheListOfPlayedPuzzlesDropsItsOldestPastTwoHundredCharactersAndKeepsOutOnlyTheNumbersInIt()
+    {
+        string History() => PlayerPrefs.GetString("last30Words");
+        int Drawn() => int.Parse(History().Split('*')[^2]);
+        // Forty played puzzles fill the list's 200 characters.
+        string played = string.Concat(Enumerable.Range(2000, 40).Select(n => n + "*"));
+        PlayerPrefs.SetString("last30Words", played);
+        OpenMainMenu();
+        StartRound();
+        Assert.StartsWith("2001*", History());
+        int draws = 0;
+        for (; draws < 20 && Drawn() >= 1000; draws++) Run("click NewLettersButton", "wait 1");
+        Assert.InRange(Drawn(), 0, 999);
+        string drawn = Drawn().ToString();
+
+        // The same draws again, after a played puzzle whose number holds that one.
+        PlayerLoop.Reset();
+        PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(7);
+        PlayerPrefs.SetString("last30Words", played + "1" + drawn + "*");
+        OpenMainMenu();
+        StartRound();
+        for (int i = 0; i < draws; i++) Run("click NewLettersButton", "wait 1");
+        Assert.EndsWith("*" + drawn + "*", History());
+    }
+
+    [Fact]
+    public void AHintOnAWordOffANarrowScreenScrollsTheStripEvenBeforeAnyWordIsFound()
+    {
+        PlayerPrefs.SetInt("tutorialPlayed", 1);
+        OpenMainMenu();
+        Run("click StartButton", "wait 4");
+        Camera.main.orthographicSize = 100;
+        Run("wait 4");
+        Transform strip = ClosedWordsManager.Instance.transform;
+        float x = strip.position.x;
+        for (int i = 0; i < 10 && strip.position.x == x; i++) Run("click HintButton", "wait 1");
+        Assert.NotEqual(x, strip.position.x);
     }
 
     [Fact]
