@@ -17,7 +17,10 @@ public abstract class PlayerTest : IDisposable
     /// <summary>What the commands answered: a missed click or drag lands here.</summary>
     private readonly StringWriter Output = new StringWriter();
 
-    protected PlayerTest()
+    protected PlayerTest() => NewPlayer();
+
+    /// <summary>Starts again as a fresh player, with the same random seed.</summary>
+    protected static void NewPlayer()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json"));
         PlayerLoop.Reset();

@@ -118,9 +118,7 @@ public class RoundTests : PlayerTest
         string drawn = Drawn().ToString();
 
         // The same draws again, after a played puzzle whose number holds that one.
-        PlayerLoop.Reset();
-        PlayerPrefs.DeleteAll();
-        UnityEngine.Random.InitState(7);
+        NewPlayer();
         PlayerPrefs.SetString("last30Words", played + "1" + drawn + "*");
         OpenMainMenu();
         StartRound();
