@@ -85,10 +85,10 @@ public class CameraController : MonoBehaviour
                                 // Atan2 measures from the x axis while the sprite's length runs
                                 // along its y axis, hence the extra 90 degrees.
                                 euler.z = angle + 90;
-                                var scale = Mathf.Sqrt(xDiff * xDiff + yDiff * yDiff);
+                                var distance = Mathf.Sqrt(xDiff * xDiff + yDiff * yDiff);
                                 // Length is the tile distance plus 32, e.g. distance 10 gives
                                 // height 42, so the line overlaps both tile centres.
-                                Singleton<GameController>.Instance.CurrentLine.gameObject.transform.GetComponent<SpriteRenderer>().size = new Vector3(32f, scale + 32f, 0);
+                                Singleton<GameController>.Instance.CurrentLine.gameObject.transform.GetComponent<SpriteRenderer>().size = new Vector3(32f, distance + 32f, 0);
                                 Singleton<GameController>.Instance.CurrentLine.gameObject.transform.rotation = Quaternion.Euler(euler);
                             }
                         }

@@ -20,7 +20,7 @@ public class ClosedWordsManager : Singleton<ClosedWordsManager>
     private int RowCount = 8;
     private Vector3 TargetPosition;
     private float BoxScale = 2.4f;
-    private ClosedWord CurrectCW;
+    private ClosedWord CurrentCW;
     private float StepSize = 6.5f;
     public GameObject HintParticlePrefab;
 
@@ -64,7 +64,7 @@ public class ClosedWordsManager : Singleton<ClosedWordsManager>
         transform.position = new Vector3(0, transform.position.y, 0);
         WordCountRowCountMapping();
         // Y of the top row in world units; each further row sits one StepSize lower.
-        float min = 55;
+        float topRowY = 55;
         float x = Camera.main.ViewportToWorldPoint(Vector3.zero).x + 10;
         int counter = 0;
         float lastX = x;
@@ -82,7 +82,7 @@ public class ClosedWordsManager : Singleton<ClosedWordsManager>
                     lastX = ClosedWords[counter - RowCount].Boxes[ClosedWords[counter - RowCount].Boxes.Count - 1].transform.position.x;
                     lastX += StepSize * 2;
                 }
-                ClosedWord cw = CreateClosedWord(word, new Vector3(lastX, min - (counter % RowCount) * StepSize, 0));
+                ClosedWord cw = CreateClosedWord(word, new Vector3(lastX, topRowY - (counter % RowCount) * StepSize, 0));
                 ClosedWords.Add(cw);
                 counter++;
             }
@@ -97,7 +97,7 @@ public class ClosedWordsManager : Singleton<ClosedWordsManager>
         ClosedWord cw = FindClosedWord(word);
         if (cw!=null)
         {
-            CurrectCW = cw;
+            CurrentCW = cw;
             cw.ShowWord();
             // The 20-unit margin on the right keeps a word near the edge from counting as visible.
             if (cw.transform.position.x > Camera.main.ViewportToWorldPoint(Vector3.one).x - 20)
@@ -209,12 +209,12 @@ public class ClosedWordsManager : Singleton<ClosedWordsManager>
     /// </summary>
     public void MoveCopyWord()
     {
-        // CurrectCW is set only in FindAndShowClosedWord, so hint scrolls, which also end here,
+        // CurrentCW is set only in FindAndShowClosedWord, so hint scrolls, which also end here,
         // use the last found word; before any is found, or once new letters destroyed it, there
         // is none to fly to.
-        if (CurrectCW == null)
+        if (CurrentCW == null)
             return;
-        iTween.MoveTo(Singleton<GameController>.Instance.CopyWordText.gameObject, new Vector3(CurrectCW.transform.position.x, CurrectCW.transform.position.y, -2), 0.5f);
+        iTween.MoveTo(Singleton<GameController>.Instance.CopyWordText.gameObject, new Vector3(CurrentCW.transform.position.x, CurrentCW.transform.position.y, -2), 0.5f);
         iTween.ScaleTo(Singleton<GameController>.Instance.CopyWordText.gameObject, iTween.Hash("scale", new Vector3(0.5f, 0.5f, 1), "time", 0.5f, "oncompletetarget", gameObject, "oncomplete", "CopyWordMoveComplete", "easetype", iTween.EaseType.easeInCubic));
         iTween.FadeTo(Singleton<GameController>.Instance.CopyWordText.gameObject, 0, 0.5f);
     }

@@ -301,7 +301,7 @@ public class GameController : Singleton<GameController>
 
                     if (CurrentLine != null)
                     {
-                        Vector3 selfPos = CurrentLine.gameObject.transform.rotation.eulerAngles;
+                        Vector3 euler = CurrentLine.gameObject.transform.rotation.eulerAngles;
                         mousePos = mainCamera.ScreenToWorldPoint(mousePos);
 
 
@@ -311,10 +311,10 @@ public class GameController : Singleton<GameController>
                         // Atan2 gives the angle of the vector from the pointer to the letter;
                         // adding 90 degrees turns the sprite so its vertical axis follows the
                         // drag.
-                        float c = Mathf.Atan2(diffy, diffx);
-                        c *= Mathf.Rad2Deg;
+                        float angle = Mathf.Atan2(diffy, diffx);
+                        angle *= Mathf.Rad2Deg;
 
-                        selfPos.z = c + 90f;
+                        euler.z = angle + 90f;
 
                         // The sprite is centred between letter and pointer, and its height is the
                         // distance plus 32, so both ends reach past the two points.
@@ -324,7 +324,7 @@ public class GameController : Singleton<GameController>
                         CurrentLine.gameObject.transform.position = midpoint;
                         Vector2 size = CurrentLine.gameObject.transform.GetComponent<SpriteRenderer>().size;
                         CurrentLine.gameObject.transform.GetComponent<SpriteRenderer>().size = new Vector3(32, distance + 32, 0);
-                        CurrentLine.gameObject.transform.rotation = Quaternion.Euler(selfPos);
+                        CurrentLine.gameObject.transform.rotation = Quaternion.Euler(euler);
                     }
                 }
 
@@ -612,10 +612,10 @@ public class GameController : Singleton<GameController>
                 print("yanlis yer");
                 return 0;
             }
-        int suffleditem = UnityEngine.Random.Range(0, ScorePool[playerID].Count);
-        int house = ScorePool[playerID][suffleditem];
-        ScorePool[playerID].RemoveAt(suffleditem);
-        return house;
+        int randomIndex = UnityEngine.Random.Range(0, ScorePool[playerID].Count);
+        int score = ScorePool[playerID][randomIndex];
+        ScorePool[playerID].RemoveAt(randomIndex);
+        return score;
     }
 
     public void newLetters()
@@ -709,7 +709,7 @@ public class GameController : Singleton<GameController>
 
     string ChooseWordtoAsk()
     {
-        string x;
+        string chosenWord;
 		int rand;
 
         do
@@ -739,10 +739,10 @@ public class GameController : Singleton<GameController>
         GetAllWords(chosenFile);
         GetTotalCountOfAllWords();
         FoundWordsText.text = FoundWords.Count + " / " + TotalWordCount;
-        x = GetWordFromFile();
+        chosenWord = GetWordFromFile();
         print(rand);
-        print(x);
-        return x;
+        print(chosenWord);
+        return chosenWord;
     }
 
     public void CreateString()
@@ -797,14 +797,14 @@ public class GameController : Singleton<GameController>
             string FullName = Singleton<UtilManager>.Instance.FakeNamesList[UnityEngine.Random.Range(0, Singleton<UtilManager>.Instance.FakeNamesList.Count)];
             // Each entry is "name power"; it is split at the last space, so names may contain
             // spaces.
-            int indexM = FullName.LastIndexOf(" ");
-            string Name = FullName.Substring(0, indexM);
+            int lastSpaceIndex = FullName.LastIndexOf(" ");
+            string Name = FullName.Substring(0, lastSpaceIndex);
             // The power part keeps its leading space, which Convert.ToInt32 accepts.
-            string Score = FullName.Substring(indexM, FullName.Length - indexM);
+            string Power = FullName.Substring(lastSpaceIndex, FullName.Length - lastSpaceIndex);
 
             ScoreTags[i].NameText.text = Name;
-            PlayersPower[i] = Convert.ToInt32(Score);
-            print("bot name and power : " + Name + " " + Score);
+            PlayersPower[i] = Convert.ToInt32(Power);
+            print("bot name and power : " + Name + " " + Power);
         }
     }
 
@@ -941,8 +941,8 @@ public class GameController : Singleton<GameController>
         // For example, 75 seconds gives "01:15".
         int minutesValue = (secondsValue / 60);
         string minutesString = minutesValue < 10 ? "0" + minutesValue : minutesValue.ToString();
-        int secondsValue2 = (secondsValue % 60);
-        string secondsString = secondsValue2 < 10 ? "0" + secondsValue2 : secondsValue2.ToString();
+        int remainingSeconds = (secondsValue % 60);
+        string secondsString = remainingSeconds < 10 ? "0" + remainingSeconds : remainingSeconds.ToString();
 
         return (minutesString + ":" + secondsString);
     }
@@ -1279,16 +1279,16 @@ public class GameController : Singleton<GameController>
         }
     }
 
-    void ShuffleScoreHavuz(List<int> alpha)
+    void ShuffleScoreHavuz(List<int> pool)
     {
         // Each position swaps with a random one at or after it; the exclusive upper bound of
         // Random.Range keeps randomIndex inside the list.
-        for (int i = 0; i < alpha.Count; i++)
+        for (int i = 0; i < pool.Count; i++)
         {
-            int temp = alpha[i];
-            int randomIndex = UnityEngine.Random.Range(i, alpha.Count);
-            alpha[i] = alpha[randomIndex];
-            alpha[randomIndex] = temp;
+            int temp = pool[i];
+            int randomIndex = UnityEngine.Random.Range(i, pool.Count);
+            pool[i] = pool[randomIndex];
+            pool[randomIndex] = temp;
         }
     }
 
@@ -1400,8 +1400,8 @@ public class GameController : Singleton<GameController>
         // Past 200 characters, the oldest entry and its '*' separator are cut off.
         if(Last30WordsString.Length > 200)
         {
-            int firstHyphenIndex = Last30WordsString.IndexOf("*");
-            Last30WordsString = Last30WordsString.Substring(firstHyphenIndex + 1);
+            int firstStarIndex = Last30WordsString.IndexOf("*");
+            Last30WordsString = Last30WordsString.Substring(firstStarIndex + 1);
         }
 
         PlayerPrefs.SetString("last30Words", Last30WordsString);
@@ -1410,13 +1410,13 @@ public class GameController : Singleton<GameController>
 
     public void AnimateScoreIncrease(int startAmount, int amount)
     {
-        int currentAmount = startAmount + amount;
+        int finalAmount = startAmount + amount;
 
-        iTween.ValueTo(ScoreTags[4].gameObject, iTween.Hash("from", startAmount, "to", currentAmount, "time", (float)1, "onupdatetarget", gameObject,
-                                                                   "onupdate", "ChangeCoinAmountText", "easetype", iTween.EaseType.easeInOutQuad));
+        iTween.ValueTo(ScoreTags[4].gameObject, iTween.Hash("from", startAmount, "to", finalAmount, "time", (float)1, "onupdatetarget", gameObject,
+                                                                   "onupdate", "ChangeScoreText", "easetype", iTween.EaseType.easeInOutQuad));
     }
 
-    void ChangeCoinAmountText(float newAmount)
+    void ChangeScoreText(float newAmount)
     {
         ScoreTags[4].Score = (int)newAmount;
     }

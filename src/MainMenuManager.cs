@@ -144,8 +144,8 @@ public class MainMenuManager : Singleton<MainMenuManager>
     /// </summary>
     public void ShowHideButtons()
     {
-        float SoundButtonAnchoredX = 0.0F;
         float SoundButtonAnchoredY = 0.0F;
+        float MusicButtonAnchoredY = 0.0F;
         float Alpha = 1.0F;
 
         RectTransform SoundButtonRectTransform = this.SoundButton.GetComponent<RectTransform>();
@@ -153,16 +153,16 @@ public class MainMenuManager : Singleton<MainMenuManager>
         // ShowingButtons flips here, so each call reverses the previous one.
         if (!this.ShowingButtons)
         {
-            SoundButtonAnchoredX = 140.0F;
-            SoundButtonAnchoredY = 261.0F;
+            SoundButtonAnchoredY = 140.0F;
+            MusicButtonAnchoredY = 261.0F;
             Alpha = 1F;
             this.ShowingButtons = true;
         }
 
         else
         {
-            SoundButtonAnchoredX = 34F;
             SoundButtonAnchoredY = 34F;
+            MusicButtonAnchoredY = 34F;
             Alpha = 0F;
             this.ShowingButtons = false;
         }
@@ -170,7 +170,7 @@ public class MainMenuManager : Singleton<MainMenuManager>
         // Target keeps the current x and puts the chosen value in y.
         iTween.ValueTo(SoundButtonRectTransform.gameObject, iTween.Hash(
             "from", SoundButtonRectTransform.anchoredPosition,
-            "to", new Vector2(SoundButtonRectTransform.anchoredPosition.x, SoundButtonAnchoredX),
+            "to", new Vector2(SoundButtonRectTransform.anchoredPosition.x, SoundButtonAnchoredY),
             "time", 0.3F,
             "onupdatetarget", this.gameObject,
             "onupdate", "MoveSoundButton",
@@ -189,7 +189,7 @@ public class MainMenuManager : Singleton<MainMenuManager>
 
         iTween.ValueTo(MusicButtonRectTransform.gameObject, iTween.Hash(
             "from", MusicButtonRectTransform.anchoredPosition,
-            "to", new Vector2(MusicButtonRectTransform.anchoredPosition.x, SoundButtonAnchoredY),
+            "to", new Vector2(MusicButtonRectTransform.anchoredPosition.x, MusicButtonAnchoredY),
             "time", 0.3F,
             "onupdatetarget", this.gameObject,
             "onupdate", "MoveMusicButton",
@@ -289,10 +289,10 @@ public class MainMenuManager : Singleton<MainMenuManager>
     /// </summary>
     public void AnimateCoinIncrease(int startAmount, int amount)
     {
-        GameObject cpoy = GameObject.Instantiate(this.CoinParticleSystemPrefab);
-        ParticleSystem partciles = cpoy.GetComponent<ParticleSystem>();
+        GameObject copy = GameObject.Instantiate(this.CoinParticleSystemPrefab);
+        ParticleSystem particles = copy.GetComponent<ParticleSystem>();
 
-        partciles.Play();
+        particles.Play();
         // Sound plays one frame after the particles start.
         StartCoroutine(PlayAudioCoroutine());
 

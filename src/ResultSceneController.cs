@@ -161,7 +161,7 @@ public class ResultSceneController : Singleton<ResultSceneController>
     /// </summary>
     private void FillWordsList(){
         foreach(KeyValuePair<string, List<string>> entry in GameController.Instance.AllWords){
-            foreach(string i in entry.Value){
+            foreach(string word in entry.Value){
                 
                 GameObject go = Instantiate(ResultWordTextPrefab) as GameObject;
                 go.transform.SetParent(ScrollViewContent.transform);
@@ -170,12 +170,12 @@ public class ResultSceneController : Singleton<ResultSceneController>
                 go.GetComponent<RectTransform>().localScale = Vector3.one;
 
                 Text currentText = (Text) go.GetComponent<Text>();
-                if(GameController.Instance.FoundWords.Contains(i)){
-                    currentText.text = i;
+                if(GameController.Instance.FoundWords.Contains(word)){
+                    currentText.text = word;
                     currentText.color = ThemeManager.Instance.ActiveTheme.ResultSceneFoundWordColor;
                     currentText.font = BoldFont;
                 }else{
-                    currentText.text = i;
+                    currentText.text = word;
                 }
             }
         }
@@ -281,10 +281,10 @@ public class ResultSceneController : Singleton<ResultSceneController>
         print("add xp amount"+amount);
         // Added width is amount / RequiredXp * 124. For example, 30 XP with 100 required adds
         // 37.2.
-        float ratio =  (float)amount / (float)UtilManager.Instance.RequiredXp * 124;
+        float addedWidth =  (float)amount / (float)UtilManager.Instance.RequiredXp * 124;
 
         RectTransform rt = LevelBarFill.GetComponent<RectTransform>();
-        float width = rt.sizeDelta.x + ratio;
+        float width = rt.sizeDelta.x + addedWidth;
 
         iTween.ValueTo(LevelBarFill.gameObject, iTween.Hash(
             "from", rt.sizeDelta.x, "to", width, "time", 1f, 
