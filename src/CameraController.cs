@@ -24,11 +24,6 @@ public class CameraController : MonoBehaviour
             Touch touch = Input.GetTouch(0);
             switch (touch.phase)
             {
-                case TouchPhase.Moved:
-                    float speed = ((touch.deltaPosition.x / Screen.width) * Camera.main.orthographicSize);
-                    Vector3 v = Camera.main.ScreenToWorldPoint(touch.position);
-                    break;
-
                 case TouchPhase.Ended:
                     Singleton<GameController>.Instance.LiftFingerOperations();
                     break;

@@ -65,9 +65,8 @@ public class ClosedWordsManager : Singleton<ClosedWordsManager>
         WordCountRowCountMapping();
         // Y of the top row in world units; each further row sits one StepSize lower.
         float topRowY = 55;
-        float x = Camera.main.ViewportToWorldPoint(Vector3.zero).x + 10;
         int counter = 0;
-        float lastX = x;
+        float lastX = Camera.main.ViewportToWorldPoint(Vector3.zero).x + 10;
         print("create closed words");
         // Words are placed longest first, from key "6" down to "2"; every key in that range must
         // exist in AllWords.

@@ -55,7 +55,7 @@ public class GameController : Singleton<GameController>
                 WordText.gameObject.SetActive(true);
 			}
 			// The trailing underscore acts as the input cursor.
-			WordText.GetComponent<TextMesh> ().text = word + "_";
+			WordText.text = word + "_";
 		}
 	}
 	public int TotalWordCount;
@@ -142,7 +142,7 @@ public class GameController : Singleton<GameController>
 	{
         WordText.gameObject.SetActive(true);
         // Zero or a missing key means the tutorial has not been played.
-        IsTutorial = PlayerPrefs.GetInt("tutorialPlayed", 0) == 0 ? true : false;
+        IsTutorial = PlayerPrefs.GetInt("tutorialPlayed", 0) == 0;
         Last30WordsString = PlayerPrefs.GetString("last30Words", String.Empty);
         Word = String.Empty;
         usedLetters = new List<GameObject>();
@@ -177,7 +177,7 @@ public class GameController : Singleton<GameController>
         CoinAmountText.text = Singleton<UtilManager>.Instance.CoinAmount.ToString();
         LevelText.text = Singleton<UtilManager>.Instance.Level.ToString();
         //level 36 fill; 193 full
-        float barWidth = (((float)Singleton<UtilManager>.Instance.XpPoints / ((float)Singleton<UtilManager>.Instance.RequiredXp)) * 157f) + 36f;
+        float barWidth = (((float)Singleton<UtilManager>.Instance.XpPoints / Singleton<UtilManager>.Instance.RequiredXp) * 157f) + 36f;
         LevelBarFill.rectTransform.sizeDelta = new Vector2(barWidth, LevelBarFill.rectTransform.sizeDelta.y);
 
         // A hint costs at least 100 coins, so the hint button starts disabled below that.
@@ -294,7 +294,7 @@ public class GameController : Singleton<GameController>
                 if (CurrentLine != null)
                 {
                     Camera mainCamera = Camera.main;
-                    Vector3 mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z);
+                    Vector3 mousePos = Input.mousePosition;
                     // whichLetter is the box the current line starts from and is set in startLine
                     // before CurrentLine exists.
                     Vector3 objectPos = boxArr[whichLetter].gameObject.transform.position;
@@ -322,7 +322,6 @@ public class GameController : Singleton<GameController>
 
                         float distance = Mathf.Sqrt(diffx * diffx + diffy * diffy);
                         CurrentLine.gameObject.transform.position = midpoint;
-                        Vector2 size = CurrentLine.gameObject.transform.GetComponent<SpriteRenderer>().size;
                         CurrentLine.gameObject.transform.GetComponent<SpriteRenderer>().size = new Vector3(32, distance + 32, 0);
                         CurrentLine.gameObject.transform.rotation = Quaternion.Euler(euler);
                     }
@@ -448,14 +447,13 @@ public class GameController : Singleton<GameController>
             linesArr.Add(CurrentLine);
         }
 
-		int ind = index;
-		boxesScAccess = boxArr[ind].gameObject.GetComponent<LetterBox>();
+		boxesScAccess = boxArr[index].gameObject.GetComponent<LetterBox>();
 		boxesScAccess.isUsed = true;
-		whichLetter = ind;
+		whichLetter = index;
 
-        GameObject line = Instantiate(lines, boxArr[ind].transform.position, Quaternion.identity);
+        GameObject line = Instantiate(lines, boxArr[index].transform.position, Quaternion.identity);
         Line lineScript = line.GetComponent<Line>();
-        lineScript.startIndex = ind;
+        lineScript.startIndex = index;
         unfinishedLine = true;
         CurrentLine = lineScript;
         Color lineColor = Singleton<ThemeManager>.Instance.ActiveTheme.LineColor;
@@ -481,7 +479,6 @@ public class GameController : Singleton<GameController>
     {
         boxArr[line.endIndex].GetComponent<TextMesh>().color = new Vector4(0.2f, 0.2f, 0.2f, 0.8666667f);
         Destroy(line.gameObject);
-        line = null;
     }
 
 
@@ -933,7 +930,7 @@ public class GameController : Singleton<GameController>
 
     float GetFoundWordRatio()
     {
-        return (((float)FoundWords.Count) / ((float)TotalWordCount));
+        return (((float)FoundWords.Count) / TotalWordCount);
     }
 
     string ConvertSecondsToMinutes(int secondsValue)
@@ -1057,11 +1054,9 @@ public class GameController : Singleton<GameController>
             Color fromColor = line.gameObject.GetComponent<SpriteRenderer>().color;
             print(fromColor);
 
-            float alpha = fromColor.a;
-            toColor.a = alpha;
-            fromColor = toColor;
+            toColor.a = fromColor.a;
 
-            line.gameObject.GetComponent<SpriteRenderer>().color = fromColor;
+            line.gameObject.GetComponent<SpriteRenderer>().color = toColor;
         }
     }
 
@@ -1339,8 +1334,7 @@ public class GameController : Singleton<GameController>
 
     float AverageTimeForBotsHandle(int num_of_word, float gametime)
     {
-        float AverageTimeForBots = gametime / num_of_word;
-        return AverageTimeForBots;
+        return gametime / num_of_word;
     }
 
     public IEnumerator ShakeHintAndShuffleButtons()
@@ -1412,7 +1406,7 @@ public class GameController : Singleton<GameController>
     {
         int finalAmount = startAmount + amount;
 
-        iTween.ValueTo(ScoreTags[4].gameObject, iTween.Hash("from", startAmount, "to", finalAmount, "time", (float)1, "onupdatetarget", gameObject,
+        iTween.ValueTo(ScoreTags[4].gameObject, iTween.Hash("from", startAmount, "to", finalAmount, "time", 1f, "onupdatetarget", gameObject,
                                                                    "onupdate", "ChangeScoreText", "easetype", iTween.EaseType.easeInOutQuad));
     }
 

@@ -107,7 +107,7 @@ public class MainMenuManager : Singleton<MainMenuManager>
 
         // Bar width is 36 plus progress times 124, e.g. 50 of 100 XP gives 98; RequiredXp of zero
         // would make the width infinite or NaN.
-        float fillWidth = ((float) Singleton<UtilManager>.Instance.XpPoints) / ((float) Singleton<UtilManager>.Instance.RequiredXp) * 124F;
+        float fillWidth = ((float) Singleton<UtilManager>.Instance.XpPoints) / Singleton<UtilManager>.Instance.RequiredXp * 124F;
         fillWidth += 36F;
         this.LevelBarFill.rectTransform.sizeDelta = new Vector2(fillWidth, this.LevelBarFill.rectTransform.sizeDelta.y);
         this.SetSoundButtonImage();

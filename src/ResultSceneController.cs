@@ -163,13 +163,13 @@ public class ResultSceneController : Singleton<ResultSceneController>
         foreach(KeyValuePair<string, List<string>> entry in GameController.Instance.AllWords){
             foreach(string word in entry.Value){
                 
-                GameObject go = Instantiate(ResultWordTextPrefab) as GameObject;
+                GameObject go = Instantiate(ResultWordTextPrefab);
                 go.transform.SetParent(ScrollViewContent.transform);
                 // SetParent keeps the world transform by default, which can distort the scale
                 // under a scaled canvas, so the scale is reset.
                 go.GetComponent<RectTransform>().localScale = Vector3.one;
 
-                Text currentText = (Text) go.GetComponent<Text>();
+                Text currentText = go.GetComponent<Text>();
                 if(GameController.Instance.FoundWords.Contains(word)){
                     currentText.text = word;
                     currentText.color = ThemeManager.Instance.ActiveTheme.ResultSceneFoundWordColor;
@@ -256,7 +256,7 @@ public class ResultSceneController : Singleton<ResultSceneController>
     public IEnumerator CoinAnimation(){
     
         for(int i=0;i<1;i++){
-            GameObject coinGO = Instantiate(CoinPrefab) as GameObject;
+            GameObject coinGO = Instantiate(CoinPrefab);
             iTween.MoveTo(coinGO, iTween.Hash("position", new Vector3(50,-110,0), "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad));
 
             yield return new WaitForSeconds(0.15f);
@@ -281,7 +281,7 @@ public class ResultSceneController : Singleton<ResultSceneController>
         print("add xp amount"+amount);
         // Added width is amount / RequiredXp * 124. For example, 30 XP with 100 required adds
         // 37.2.
-        float addedWidth =  (float)amount / (float)UtilManager.Instance.RequiredXp * 124;
+        float addedWidth =  (float)amount / UtilManager.Instance.RequiredXp * 124;
 
         RectTransform rt = LevelBarFill.GetComponent<RectTransform>();
         float width = rt.sizeDelta.x + addedWidth;
@@ -308,7 +308,7 @@ public class ResultSceneController : Singleton<ResultSceneController>
     }
 
     private void AnimateCoinIncrease(int amount){
-        GameObject particleSystem = Instantiate(CoinParticleSystemPrefab) as GameObject;
+        GameObject particleSystem = Instantiate(CoinParticleSystemPrefab);
         ParticleSystem ps = particleSystem.GetComponent<ParticleSystem>();
 
         ps.Play();
